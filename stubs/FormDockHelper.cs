@@ -32,6 +32,7 @@ namespace DockHelper
             _keepAspectRatio = keepAspectRatio;
             UpdateAspectRatio();
             _form.SizeChanged += new EventHandler(Form_SizeChanged);
+            _form.VisibleChanged += new EventHandler(DockForm_Changed);
             Follow(dockForm);
         }
 
@@ -142,6 +143,9 @@ namespace DockHelper
             }
         }
 
+        /// <summary>
+        /// The dock form moved or was resized, or the form was shown.
+        /// </summary>
         private void DockForm_Changed(object sender, EventArgs e)
         {
             UpdateLocation();
