@@ -897,6 +897,10 @@ namespace VisualPlayer
                             annotation.iForm.MouseWheel += new MouseEventHandler(Form_ResizeAndCache);                            
                             annotation.iForm.Activated += new EventHandler(Form_OnActivated);
                             annotation.iForm.SizeChanged += new EventHandler(Player_OnActivated);
+                            if (annotation.iAVQTrackType == NCommon.TAVQTrackType.avqtVideostream)
+                                annotation.iForm.LocationChanged += new EventHandler(StreamVideoLocationChanged_Callback);
+                            else
+                                annotation.iForm.LocationChanged += new EventHandler(ProgramTrackVideoLocationChanged_Callback);
 
                             videoWidth = annotation.VideoWidth;
                             videoHeight = annotation.VideoHeight;
@@ -1731,9 +1735,7 @@ namespace VisualPlayer
 
                         if (_bShrink)
                         {
-                                // Both dimensions use the parent width, so the limit is a square
-                                // as wide as the parent.
-                                maxSize = new Size(_parentForm.Width, _parentForm.Width);
+                                maxSize = new Size(_parentForm.Width, _parentForm.Height);
                         }
                         else
                         {

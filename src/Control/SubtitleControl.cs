@@ -178,7 +178,7 @@ namespace VisualPlayer.Control
 
                     // The text is expected as RTF; when a font size is set, an empty or null
                     // string clears the box instead, while with no font size the Rtf setter
-                    // receives the string as given.
+                    // receives the string as given, null as the empty string.
                     case SubtitlePropertyType.Text:
                         m_subtitle = (string)item;
                         if (m_fontSize > 0)
@@ -198,7 +198,7 @@ namespace VisualPlayer.Control
                             // pixel size.
                             txtSubtitle.SelectionStart = 0;
                             txtSubtitle.SelectionLength = 1;
-                            Font f = txtSubtitle.SelectionFont;
+                            Font f = txtSubtitle.TextLength > 0 ? txtSubtitle.SelectionFont : txtSubtitle.Font;
             
                             // All text is drawn white on black at the stored size, overriding
                             // colours from the RTF.
@@ -212,7 +212,7 @@ namespace VisualPlayer.Control
                         }
                         else
                         {
-                            txtSubtitle.Rtf = (string)item;
+                            txtSubtitle.Rtf = (string)item ?? string.Empty;
                         }
                         break;
 
@@ -230,7 +230,7 @@ namespace VisualPlayer.Control
                             // Reset all fonts to specified size.
                             txtSubtitle.SelectionStart = 0;
                             txtSubtitle.SelectionLength = 1;
-                            Font f = txtSubtitle.SelectionFont;
+                            Font f = txtSubtitle.TextLength > 0 ? txtSubtitle.SelectionFont : txtSubtitle.Font;
 
                             txtSubtitle.SelectAll();
                             txtSubtitle.SelectionBackColor = Color.Black;
@@ -242,7 +242,7 @@ namespace VisualPlayer.Control
                         else 
                         {
                             // Reloads the last stored RTF to undo the forced size and colours.
-                            txtSubtitle.Rtf = m_subtitle;
+                            txtSubtitle.Rtf = m_subtitle ?? string.Empty;
                         }
                         break;
                 }
