@@ -24,12 +24,14 @@ namespace DockHelper
         private bool _keepAspectRatio;
         private double _aspectRatio;
         private bool _resizing;
+        private Size _lastClientSize;
 
         public FormDockHelper(Form form, Form dockForm, DockLocation location, bool keepAspectRatio)
         {
             _form = form;
             _location = location;
             _keepAspectRatio = keepAspectRatio;
+            _lastClientSize = form.ClientSize;
             UpdateAspectRatio();
             _form.SizeChanged += new EventHandler(Form_SizeChanged);
             _form.VisibleChanged += new EventHandler(DockForm_Changed);
@@ -152,20 +154,24 @@ namespace DockHelper
         }
 
         /// <summary>
-        /// While keep-aspect is on, the client height follows the client width.
+        /// While keep-aspect is on and one side of the client area changed, the other follows it
+        /// at the stored ratio; a size set whole, both sides at once, is left as it is.
         /// </summary>
         private void Form_SizeChanged(object sender, EventArgs e)
         {
-            if (!_keepAspectRatio || _aspectRatio <= 0 || _resizing)
+            Size size = _form.ClientSize;
+            Size last = _lastClientSize;
+            _lastClientSize = size;
+            if (!_keepAspectRatio || _aspectRatio <= 0 || _resizing || (size.Width != last.Width) == (size.Height != last.Height))
                 return;
 
-            int height = (int)Math.Round(_form.ClientSize.Width * _aspectRatio);
-            if (height != _form.ClientSize.Height)
-            {
-                _resizing = true;
-                _form.ClientSize = new Size(_form.ClientSize.Width, height);
-                _resizing = false;
-            }
+            _resizing = true;
+            if (size.Width != last.Width)
+                _form.ClientSize = new Size(size.Width, (int)Math.Round(size.Width * _aspectRatio));
+            else
+                _form.ClientSize = new Size((int)Math.Round(size.Height / _aspectRatio), size.Height);
+            _lastClientSize = _form.ClientSize;
+            _resizing = false;
         }
     }
 }
