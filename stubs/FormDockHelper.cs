@@ -21,6 +21,7 @@ namespace DockHelper
         private readonly DockLocation _location;
         private Form _dockForm;
         private Point _dockOffset;
+        private Size _clientOffset;
         private bool _keepAspectRatio;
         private double _aspectRatio;
         private bool _resizing;
@@ -110,18 +111,20 @@ namespace DockHelper
             if (_dockForm == null || _location == DockLocation.Undocked)
                 return;
 
-            Rectangle client = _dockForm.RectangleToScreen(_dockForm.ClientRectangle);
+            // The client area is found from the dock form's location: while it moves, Mono still
+            // maps its client area to the screen at the place it left.
+            Point client = _dockForm.Location + _clientOffset;
             Point place;
             switch (_location)
             {
                 case DockLocation.Docked:
-                    place = client.Location;
+                    place = client;
                     break;
                 case DockLocation.SidePanel:
                     place = new Point(_dockForm.Right, _dockForm.Top);
                     break;
                 default:
-                    place = new Point(client.Left, client.Bottom);
+                    place = new Point(client.X, client.Y + _dockForm.ClientSize.Height);
                     break;
             }
 
@@ -140,6 +143,8 @@ namespace DockHelper
 
             if (_dockForm != null)
             {
+                Point client = _dockForm.PointToScreen(Point.Empty);
+                _clientOffset = new Size(client.X - _dockForm.Left, client.Y - _dockForm.Top);
                 _dockForm.Move += new EventHandler(DockForm_Changed);
                 _dockForm.Resize += new EventHandler(DockForm_Changed);
             }

@@ -46,7 +46,7 @@ namespace VisualPlayer.Tests
         {
             Console.SetError(_log);
             Parent.StartPosition = FormStartPosition.Manual;
-            Parent.Bounds = new Rectangle(100, 100, 400, 300);
+            Parent.Bounds = new Rectangle(100, 100, 600, 400);
             Parent.Icon = SystemIcons.Application;
             Parent.Show();
             Visual.PlayerInterface = Player;

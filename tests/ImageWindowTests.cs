@@ -34,7 +34,7 @@ namespace VisualPlayer.Tests
                 Assert.Equal("Map", window.Text);
                 Assert.Same(host.Parent.Icon, window.Icon);
                 Assert.Equal(new Size(120, 80), window.Picture.Size);
-                Assert.Equal(new Size(200, 150), window.MaximumSize);
+                Assert.Equal(new Size(300, 200), window.MaximumSize);
 
                 image.iFilename = ImageFile(150, 100);
                 host.Send(TAnnotationCallType.actcReplace, image);
