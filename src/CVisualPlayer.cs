@@ -458,6 +458,7 @@ namespace VisualPlayer
                         foreach (Forms.ImageControl imageWindow in _imageWindows.Values)
                         {
                             imageWindow.Hide();
+                            imageWindow.Dispose();
                         }
 
                         _imageWindows.Clear();
@@ -1044,13 +1045,14 @@ namespace VisualPlayer
                 }
 
                 /// <summary>
-                /// Removes the image window of the annotation from the list
+                /// Disposes the image window of the annotation and removes it from the list
                 /// </summary>
                 /// <param name="annotation"></param>
                 private void DeregisterImageWindow(NCommon.IPlayerAnnotation annotation)
                 {
                     if (_imageWindows.ContainsKey((int)annotation.iId))
                     {
+                        _imageWindows[(int)annotation.iId].Dispose();
                         _imageWindows.Remove((int)annotation.iId);
                     }
                 }

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using Xunit;
 
 using NCommon;
+using VisualPlayer.Class;
 using VisualPlayer.Forms;
 
 namespace VisualPlayer.Tests
@@ -44,6 +45,17 @@ namespace VisualPlayer.Tests
                 host.Send(TAnnotationCallType.actcDuration, Subtitle());
                 Assert.False(window.Visible);
                 Assert.Equal("", TextBox(window).Text);
+            }
+        }
+
+        [Fact]
+        public void WithNoStyleGuideTheWindowStillShowsTheSubtitle()
+        {
+            StyleGuide none = null;
+            using (SubtitleWindow window = new SubtitleWindow(ref none))
+            {
+                window.SetProperty(SubtitleWinProperty.Subtitle, Rtf);
+                Assert.Contains("Hello subtitle", TextBox(window).Text);
             }
         }
 

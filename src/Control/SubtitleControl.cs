@@ -90,7 +90,7 @@ namespace VisualPlayer.Control
             //
             // pnlSubtitle
             //
-            this.pnlSubtitle.BackColor = System.Drawing.Color.White;
+            this.pnlSubtitle.BackColor = System.Drawing.Color.Transparent;
             this.pnlSubtitle.Controls.Add(this.txtSubtitle);
             this.pnlSubtitle.Dock = System.Windows.Forms.DockStyle.Fill;
             this.pnlSubtitle.Location = new System.Drawing.Point(0, 0);
@@ -102,7 +102,7 @@ namespace VisualPlayer.Control
             //
             this.txtSubtitle.BackColor = System.Drawing.Color.White;
             this.txtSubtitle.BorderStyle = System.Windows.Forms.BorderStyle.None;
-            this.txtSubtitle.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.txtSubtitle.Dock = System.Windows.Forms.DockStyle.None;
             this.txtSubtitle.ForeColor = System.Drawing.Color.FromArgb(1, 1, 1);
             this.txtSubtitle.Location = new System.Drawing.Point(0, 0);
             this.txtSubtitle.Margin = new System.Windows.Forms.Padding(0);

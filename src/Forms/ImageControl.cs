@@ -162,12 +162,12 @@ namespace VisualPlayer.Forms
                 return this.pictureBox1.Image;
             }
 
-            // Setting the image resizes the window to it, so null throws inside
-            // ResetImageDimension.
+            // Setting an image resizes the window to it; null clears the picture and keeps the size.
             set
             {
                 this.pictureBox1.Image = value;
-                ResetImageDimension();
+                if (value != null)
+                    ResetImageDimension();
             }
         }
 

@@ -83,16 +83,15 @@ namespace VisualPlayer.Forms
             //  The UserControl is a container control so set its parent.
             subtitleUI.Parent = this.Owner;
 
-            // If no StyleGuide defined.
-            if (styleGuide == null)
-                return;
-
-            // Setting style guide properties.
-            subtitleUI.SetProperty(SubtitlePropertyType.PanelColour, styleGuide.GetPropertyColor(StyleGuideType.SubtitlePanelColor)); 
-            subtitleUI.SetProperty(SubtitlePropertyType.MarginTopTextBox, styleGuide.GetPropertyInt(StyleGuideType.SubtitleMarginTop));
-            subtitleUI.SetProperty(SubtitlePropertyType.MarginLeftTextBox, styleGuide.GetPropertyInt(StyleGuideType.SubtitleMarginLeft));
-            subtitleUI.SetProperty(SubtitlePropertyType.MarginRightTextBox, styleGuide.GetPropertyInt(StyleGuideType.SubtitleMarginRight));
-            subtitleUI.SetProperty(SubtitlePropertyType.MarginBottomTextBox, styleGuide.GetPropertyInt(StyleGuideType.SubtitleMarginBottom));
+            // Setting style guide properties, if a StyleGuide is defined.
+            if (styleGuide != null)
+            {
+                subtitleUI.SetProperty(SubtitlePropertyType.PanelColour, styleGuide.GetPropertyColor(StyleGuideType.SubtitlePanelColor)); 
+                subtitleUI.SetProperty(SubtitlePropertyType.MarginTopTextBox, styleGuide.GetPropertyInt(StyleGuideType.SubtitleMarginTop));
+                subtitleUI.SetProperty(SubtitlePropertyType.MarginLeftTextBox, styleGuide.GetPropertyInt(StyleGuideType.SubtitleMarginLeft));
+                subtitleUI.SetProperty(SubtitlePropertyType.MarginRightTextBox, styleGuide.GetPropertyInt(StyleGuideType.SubtitleMarginRight));
+                subtitleUI.SetProperty(SubtitlePropertyType.MarginBottomTextBox, styleGuide.GetPropertyInt(StyleGuideType.SubtitleMarginBottom));
+            }
             // Location and Size are set after the margins so the text box picks up the final
             // insets.
             subtitleUI.SetProperty(SubtitlePropertyType.Location, new Point(0, 0));
