@@ -52,7 +52,7 @@ namespace VisualPlayer
             private VisualPlayerCallbackEventHandler _programTrackVideoLocationChangedCallback;
             private VisualPlayerCallbackEventHandler _videoStreamLocationChangedCallback;   // pass-through delegate
 
-            private STM.OperationInterfaces.IPlayerOperations _playerWindow;
+            private STM.OperationInterfaces.IPlayerOperations _playerInterface;
 
             private int _screenwidth;
             private int _screenheight;
@@ -89,7 +89,7 @@ namespace VisualPlayer
             private Form _htmlForm;
             private PictureBox _htmlContainer;
 
-            private bool _subtitleBlocked = true;
+            private bool _subtitlesEnabled = true;
 
             private ContentWindow.IStudyContentWindow m_studyContentWindow;
             private bool _dockWindows;
@@ -105,7 +105,7 @@ namespace VisualPlayer
             public CVisualPlayer()
             {
                 
-                _playerWindow = null;
+                _playerInterface = null;
 
                 _programTrackVideoLocationChangedCallback = null;
                 _videoStreamLocationChangedCallback = null;
@@ -146,31 +146,31 @@ namespace VisualPlayer
                     // still holds the value that was read; otherwise the loop retries with the
                     // newer value. This is the same pattern the compiler uses for field-like
                     // events.
-                    VisualPlayerCallbackEventHandler @event = this._programTrackVideoLocationChangedCallback;
-                    VisualPlayerCallbackEventHandler handler2;
+                    VisualPlayerCallbackEventHandler current = this._programTrackVideoLocationChangedCallback;
+                    VisualPlayerCallbackEventHandler expected;
                     do
                     {
-                        handler2 = @event;
-                        VisualPlayerCallbackEventHandler handler3 = (VisualPlayerCallbackEventHandler)Delegate.Combine(handler2, value);
-                        @event = System.Threading.Interlocked.CompareExchange<VisualPlayerCallbackEventHandler>(
-                            ref this._programTrackVideoLocationChangedCallback, handler3, handler2);
+                        expected = current;
+                        VisualPlayerCallbackEventHandler updated = (VisualPlayerCallbackEventHandler)Delegate.Combine(expected, value);
+                        current = System.Threading.Interlocked.CompareExchange<VisualPlayerCallbackEventHandler>(
+                            ref this._programTrackVideoLocationChangedCallback, updated, expected);
 
-                    } while (@event != handler2);
+                    } while (current != expected);
                 }
                 remove
                 {
                     // Lock-free unsubscribe with the same compare-and-retry loop as add.
-                    VisualPlayerCallbackEventHandler @event = this._programTrackVideoLocationChangedCallback;
-                    VisualPlayerCallbackEventHandler handler2;
+                    VisualPlayerCallbackEventHandler current = this._programTrackVideoLocationChangedCallback;
+                    VisualPlayerCallbackEventHandler expected;
                     do
                     {
-                        handler2 = @event;
-                        VisualPlayerCallbackEventHandler handler3 =
-                            (VisualPlayerCallbackEventHandler)Delegate.Remove(handler2, value);
-                        @event = System.Threading.Interlocked.CompareExchange<VisualPlayerCallbackEventHandler>(
-                            ref this._programTrackVideoLocationChangedCallback, handler3, handler2);
+                        expected = current;
+                        VisualPlayerCallbackEventHandler updated =
+                            (VisualPlayerCallbackEventHandler)Delegate.Remove(expected, value);
+                        current = System.Threading.Interlocked.CompareExchange<VisualPlayerCallbackEventHandler>(
+                            ref this._programTrackVideoLocationChangedCallback, updated, expected);
 
-                    } while (@event != handler2);
+                    } while (current != expected);
                 }
             }
 
@@ -178,30 +178,30 @@ namespace VisualPlayer
             {
                 add
                 {
-                    VisualPlayerCallbackEventHandler @event = this._videoStreamLocationChangedCallback;
-                    VisualPlayerCallbackEventHandler handler2;
+                    VisualPlayerCallbackEventHandler current = this._videoStreamLocationChangedCallback;
+                    VisualPlayerCallbackEventHandler expected;
                     do
                     {
-                        handler2 = @event;
-                        VisualPlayerCallbackEventHandler handler3 = (VisualPlayerCallbackEventHandler)Delegate.Combine(handler2, value);
-                        @event = System.Threading.Interlocked.CompareExchange<VisualPlayerCallbackEventHandler>(
-                            ref this._videoStreamLocationChangedCallback, handler3, handler2);
+                        expected = current;
+                        VisualPlayerCallbackEventHandler updated = (VisualPlayerCallbackEventHandler)Delegate.Combine(expected, value);
+                        current = System.Threading.Interlocked.CompareExchange<VisualPlayerCallbackEventHandler>(
+                            ref this._videoStreamLocationChangedCallback, updated, expected);
 
-                    } while (@event != handler2);
+                    } while (current != expected);
                 }
                 remove
                 {
-                    VisualPlayerCallbackEventHandler @event = this._videoStreamLocationChangedCallback;
-                    VisualPlayerCallbackEventHandler handler2;
+                    VisualPlayerCallbackEventHandler current = this._videoStreamLocationChangedCallback;
+                    VisualPlayerCallbackEventHandler expected;
                     do
                     {
-                        handler2 = @event;
-                        VisualPlayerCallbackEventHandler handler3 =
-                            (VisualPlayerCallbackEventHandler)Delegate.Remove(handler2, value);
-                        @event = System.Threading.Interlocked.CompareExchange<VisualPlayerCallbackEventHandler>(
-                            ref this._videoStreamLocationChangedCallback, handler3, handler2);
+                        expected = current;
+                        VisualPlayerCallbackEventHandler updated =
+                            (VisualPlayerCallbackEventHandler)Delegate.Remove(expected, value);
+                        current = System.Threading.Interlocked.CompareExchange<VisualPlayerCallbackEventHandler>(
+                            ref this._videoStreamLocationChangedCallback, updated, expected);
 
-                    } while (@event != handler2);
+                    } while (current != expected);
                 }
             }
 
@@ -264,7 +264,7 @@ namespace VisualPlayer
                 {
                     set
                     {
-                        _playerWindow = value;
+                        _playerInterface = value;
                     }
                 }
 
@@ -321,9 +321,8 @@ namespace VisualPlayer
                 /// </summary>
                 public void EnableSubtitles()
                 {
-                    // The name is reversed: true here means subtitles are allowed, and Replace and
-                    // Hide of subtitle annotations only act while it is true.
-                    _subtitleBlocked = true;
+                    // Replace and Hide of subtitle annotations only act while this is true.
+                    _subtitlesEnabled = true;
                     if (_subtitleWindow != null && !_subtitleWindow.IsDisposed)
                     {
                         _subtitleWindow.Visible = true;
@@ -340,7 +339,7 @@ namespace VisualPlayer
                 {
                     // False stops subtitle annotations from showing the window until
                     // EnableSubtitles is called.
-                    _subtitleBlocked = false;
+                    _subtitlesEnabled = false;
                     if (_subtitleWindow != null && !_subtitleWindow.IsDisposed)
                     {
                         _subtitleWindow.Visible = false;
@@ -442,11 +441,11 @@ namespace VisualPlayer
                     // Delete Video
                     if (_videoFormWindows != null)
                     {
-                        // Video forms are only hidden, not disposed, and then dropped from the
+                        // Video forms are hidden, not disposed, and then dropped from the
                         // dictionary.
                         foreach (VideoForm form in _videoFormWindows.Values)
                         {
-                            DisposeVideoForm(form);                            
+                            HideVideoForm(form);                            
                         }
 
                         _videoFormWindows.Clear();
@@ -727,20 +726,20 @@ namespace VisualPlayer
                 /// Moves the player to a position relative to a bookmark
                 /// </summary>
                 /// <param name="nBookmark"></param>
-                /// <param name="_newTime"></param>
-                private void HH_ChangeBookmark(int nBookmark, long _newTime)
+                /// <param name="_offset"></param>
+                private void HH_ChangeBookmark(int nBookmark, long _offset)
                 {
                     long time = 0;
                     // The bookmark position is read first, and then the offset is added to it. The
                     // sum is passed to the player through a property container, not as a direct
                     // argument.
-                    _playerWindow.GetBookmarkPosition(nBookmark, ref time);
+                    _playerInterface.GetBookmarkPosition(nBookmark, ref time);
 
-                    uint hbeg = _playerWindow.GetPropertyContainer();
-                    _playerWindow.SetPropertyInt( NCommon.TProperty.prRESERVED_VALUE_1, (long)(time + _newTime), hbeg);
+                    uint propertyContainer = _playerInterface.GetPropertyContainer();
+                    _playerInterface.SetPropertyInt( NCommon.TProperty.prRESERVED_VALUE_1, (long)(time + _offset), propertyContainer);
 
                     TError hRetCode = (NCommon.TError)0;
-                    _playerWindow.EventCall(NCommon.TEventCall.etcSetBookMark, ref hRetCode, hbeg);
+                    _playerInterface.EventCall(NCommon.TEventCall.etcSetBookMark, ref hRetCode, propertyContainer);
 
                 }
 
@@ -794,19 +793,19 @@ namespace VisualPlayer
                 {
                     HH_ChangeBookmark(_nStart - 1, 1);
                     // Both limits are converted from 1-based to 0-based numbers in the same way.
-                    _playerWindow.EnablePauseBookmark((long)(_nStart - 1), (long)(_nEnd - 1));
+                    _playerInterface.EnablePauseBookmark((long)(_nStart - 1), (long)(_nEnd - 1));
                 }
 
                 private void HH_ResetLimits()
                 {
-                     _playerWindow.DisablePauseBookmarks();
+                     _playerInterface.DisablePauseBookmarks();
                 }
 
                 private void HH_EnableSubtitles(bool _bEnabled)
                 {
                     // The property container handle is 0 here, so no container is used for this
                     // call.
-                    _playerWindow.SetPropertyInt(NCommon.TProperty.prEnableSubtitleButton, _bEnabled ? 1 : 0, 0);
+                    _playerInterface.SetPropertyInt(NCommon.TProperty.prEnableSubtitleButton, _bEnabled ? 1 : 0, 0);
                 }
 
                 #region Methods using COM client
@@ -814,25 +813,25 @@ namespace VisualPlayer
                 private void HH_PlayerPlay()
                 {
                     NCommon.TError nError = 0;
-                    _playerWindow.EventCall(NCommon.TEventCall.etcPlay, ref nError, 0);
+                    _playerInterface.EventCall(NCommon.TEventCall.etcPlay, ref nError, 0);
                 }
 
                 private void HH_PlayerStop()
                 {
                     NCommon.TError nError = 0;
-                    _playerWindow.EventCall(NCommon.TEventCall.etcStop, ref nError, 0);
+                    _playerInterface.EventCall(NCommon.TEventCall.etcStop, ref nError, 0);
                 }
 
                 private void HH_PlayerSpeak()
                 {
                     NCommon.TError nError = 0;
-                    _playerWindow.EventCall(NCommon.TEventCall.etcCall_TTSman, ref nError, 0);
+                    _playerInterface.EventCall(NCommon.TEventCall.etcCall_TTSman, ref nError, 0);
                 }
 
                 private void HH_PlayerPause()
                 {
                     NCommon.TError nError = 0;
-                    _playerWindow.EventCall(NCommon.TEventCall.etcPause, ref nError, 0);
+                    _playerInterface.EventCall(NCommon.TEventCall.etcPause, ref nError, 0);
                 }
 
                 #endregion
@@ -1068,10 +1067,10 @@ namespace VisualPlayer
 
                     if (CheckAnnotationType(AnnotationKind.AV_TRACK, annotation))
                     {
-                        // Forms not found (null) are skipped inside DisposeVideoForm.
+                        // Forms not found (null) are skipped inside HideVideoForm.
                         myVideoForm = FindVideoForm(annotation);
 
-                        DisposeVideoForm(myVideoForm);
+                        HideVideoForm(myVideoForm);
                     }
 
                     switch (annotation.iType)
@@ -1080,7 +1079,7 @@ namespace VisualPlayer
                             {
                                     // Only allowed subtitles hide here; the toggle case below
                                     // hides whatever the setting is.
-                                    if (_subtitleBlocked && _subtitleWindow != null)
+                                    if (_subtitlesEnabled && _subtitleWindow != null)
                                     {
                                         _subtitleWindow.Visible = false;
                                     }                            
@@ -1155,7 +1154,7 @@ namespace VisualPlayer
                     {
                         case NCommon.TAnnotationType.atSubtitle:
                             {
-                                if (_subtitleBlocked)
+                                if (_subtitlesEnabled)
                                 {
                                     // The setter creates and shows the window on the UI thread.
                                     // Called from another thread it is only queued, so the window
@@ -1219,8 +1218,8 @@ namespace VisualPlayer
 
                             // A toggle annotation forces the subtitle window to match whether
                             // subtitles are allowed at that moment.
-                            ToggleSubtitleWindow(_subtitleBlocked);
-                            ShowSubtitle = _subtitleBlocked;
+                            ToggleSubtitleWindow(_subtitlesEnabled);
+                            ShowSubtitle = _subtitlesEnabled;
                             break;
 
                         
@@ -1717,11 +1716,11 @@ namespace VisualPlayer
                         ResizeForms(false);
                     }
 
-                    // Both overloads run on the visible video form found above. The first sets the
-                    // subtitle look and size; the second moves docked image windows onto the
-                    // video, the subtitle, or the parent, in that order of preference.
+                    // Both run on the visible video form found above. The first sets the subtitle
+                    // look and size; the second moves docked image windows onto the video, the
+                    // subtitle, or the parent, in that order of preference.
                     AdjustSubtitleForVideo(myForm);
-                    AdjustSubtitleForVideo (myForm, _subtitleWindow);
+                    AdjustImageWindowsForVideo(myForm, _subtitleWindow);
                 }
 
                 /// <summary>
@@ -1768,7 +1767,7 @@ namespace VisualPlayer
                 }
 
 
-                private void AdjustSubtitleForVideo(VisualPlayer.Class.VideoForm _videoForm, Forms.SubtitleWindow _sub)
+                private void AdjustImageWindowsForVideo(VisualPlayer.Class.VideoForm _videoForm, Forms.SubtitleWindow _sub)
                 {
                     if (!DockWindows)
                         return;
@@ -1955,7 +1954,7 @@ namespace VisualPlayer
                 /// Hides the VideoForm
                 /// </summary>
                 /// <param name="e"></param>
-                private void DisposeVideoForm(VideoForm e)
+                private void HideVideoForm(VideoForm e)
                 {                   
                     try
                     {
@@ -1978,7 +1977,7 @@ namespace VisualPlayer
                     catch (Exception err)
                     {
                         Logger.LoggerClient.Log.LogError(GetType().Namespace, 
-                            "DisposeVideoForm: " + Convert.ToString(err));
+                            "HideVideoForm: " + Convert.ToString(err));
                     }
                 }
 
@@ -2069,10 +2068,10 @@ namespace VisualPlayer
             {
                 // A local copy is taken so that a concurrent add or remove during the loop cannot
                 // change the list being run.
-                VisualPlayerCallbackEventHandler callback_copy0 = _programTrackVideoLocationChangedCallback;
-                if (callback_copy0 != null)
+                VisualPlayerCallbackEventHandler callbacks = _programTrackVideoLocationChangedCallback;
+                if (callbacks != null)
                 {
-                    foreach (System.Delegate handler in callback_copy0.GetInvocationList())
+                    foreach (System.Delegate handler in callbacks.GetInvocationList())
                     {
                         VisualPlayerCallbackEventHandler handlerCopy = (VisualPlayerCallbackEventHandler)handler;
                         // A subscriber that is a control or form is called on its own thread
@@ -2096,10 +2095,10 @@ namespace VisualPlayer
             private void StreamVideoLocationChanged_Callback(object sender, EventArgs e)
             {
                 // Same copy, marshal and swallow rules as the program-track callback.
-                VisualPlayerCallbackEventHandler callback_copy0 = _videoStreamLocationChangedCallback;
-                if (callback_copy0 != null)
+                VisualPlayerCallbackEventHandler callbacks = _videoStreamLocationChangedCallback;
+                if (callbacks != null)
                 {
-                    foreach (System.Delegate handler in callback_copy0.GetInvocationList())
+                    foreach (System.Delegate handler in callbacks.GetInvocationList())
                     {
                         VisualPlayerCallbackEventHandler handlerCopy = (VisualPlayerCallbackEventHandler)handler;
                         System.ComponentModel.ISynchronizeInvoke synchronizer = handler.Target as System.ComponentModel.ISynchronizeInvoke;
