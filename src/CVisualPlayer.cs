@@ -736,9 +736,9 @@ namespace VisualPlayer
                     _playerInterface.GetBookmarkPosition(nBookmark, ref time);
 
                     uint propertyContainer = _playerInterface.GetPropertyContainer();
-                    _playerInterface.SetPropertyInt( NCommon.TProperty.prRESERVED_VALUE_1, (long)(time + _offset), propertyContainer);
+                    _playerInterface.SetPropertyInt( NCommon.TProperty.prRESERVED_VALUE_1, time + _offset, propertyContainer);
 
-                    TError hRetCode = (NCommon.TError)0;
+                    TError hRetCode = 0;
                     _playerInterface.EventCall(NCommon.TEventCall.etcSetBookMark, ref hRetCode, propertyContainer);
 
                 }
@@ -793,7 +793,7 @@ namespace VisualPlayer
                 {
                     HH_ChangeBookmark(_nStart - 1, 1);
                     // Both limits are converted from 1-based to 0-based numbers in the same way.
-                    _playerInterface.EnablePauseBookmark((long)(_nStart - 1), (long)(_nEnd - 1));
+                    _playerInterface.EnablePauseBookmark(_nStart - 1, _nEnd - 1);
                 }
 
                 private void HH_ResetLimits()
@@ -1037,7 +1037,7 @@ namespace VisualPlayer
                 {
                     if (_imageWindows.ContainsKey((int)annotation.iId))
                     {
-                        return (Forms.ImageControl)_imageWindows[(int)annotation.iId];
+                        return _imageWindows[(int)annotation.iId];
                     }
 
                     return null;
@@ -1253,7 +1253,7 @@ namespace VisualPlayer
                     if (subs.Location.Y + subs.Height > Screen.PrimaryScreen.WorkingArea.Height)
                     {
                         // This calculate how much smaller the windows should be
-                        float _scale = ((float)(Screen.PrimaryScreen.WorkingArea.Height - subs.Location.Y) / (float)subs.Height);
+                        float _scale = (float)(Screen.PrimaryScreen.WorkingArea.Height - subs.Location.Y) / subs.Height;
                         subs.Height = (int)(subs.Height * _scale);
                         subs.Width  = (int)(subs.Width * _scale);
 
@@ -1656,7 +1656,6 @@ namespace VisualPlayer
                 {
                     Logger.LoggerClient.Log.LogInformation(GetType().Namespace,
                         "Form_OnActivated()");
-                    Form form = (Form)sender;
                 }
 
                 private void Player_OnActivated(object sender, EventArgs e)
@@ -1672,9 +1671,6 @@ namespace VisualPlayer
                     {
                         Logger.LoggerClient.Log.LogInformation(GetType().Namespace, 
                             "Player_OnDeactivated()");
-
-
-                        Form form = (Form)sender;
 
                         Logger.LoggerClient.Log.LogInformation(GetType().Namespace, 
                             "Player_OnDeactivated()");
@@ -1814,7 +1810,7 @@ namespace VisualPlayer
                         // video gets a 24 point font.
                         _subtitleWindow.subtitleUI.SetProperty(
                                                 VisualPlayer.Control.SubtitlePropertyType.Font,
-                                                (float)((float)_videoForm.Video.Height * 0.05));
+                                                (float)(_videoForm.Video.Height * 0.05));
 
                         // The subtitle overlay takes 96 percent of the video width and 20 percent
                         // of its height. Example: a 768x480 video gives a 737x96 subtitle window.

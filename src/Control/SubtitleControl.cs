@@ -190,7 +190,7 @@ namespace VisualPlayer.Control
                             // Reset all fonts to specified size.
                             string s = (string)item;
                             if ((s != null) && (s.Length > 0))
-                                txtSubtitle.Rtf = (string)item;
+                                txtSubtitle.Rtf = s;
                             else
                                 txtSubtitle.Clear();
                             // The first character's font supplies the family and style, so the

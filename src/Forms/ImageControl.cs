@@ -209,10 +209,7 @@ namespace VisualPlayer.Forms
         /// </summary>
         private void ResetImageDimension()
         {
-            // These locals shadow the working area fields, which are left unchanged.
-            int wndWidth   = this.pictureBox1.Image.Width;
-            int wndHeight  = this.pictureBox1.Image.Height;
-           this.ClientSize = new System.Drawing.Size(wndWidth, wndHeight);
+            this.ClientSize = new System.Drawing.Size(this.pictureBox1.Image.Width, this.pictureBox1.Image.Height);
 
             this.pictureBox1.Size = new Size(this.ClientSize.Width, this.ClientSize.Height);
 
